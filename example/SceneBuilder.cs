@@ -1,0 +1,127 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using UnityEngine;
+
+/// <summary>
+/// Builds a game's scene in code, as a scene file would hold it: the script on "SCRIPT", a camera,
+/// every public field of the script that is left empty filled with a new object named after the
+/// field (and its index), then what the game's own scene method adds. All is built inactive and
+/// activated at the end, so Awake sees its fields filled.
+/// </summary>
+public class SceneBuilder
+{
+    private readonly List<GameObject> roots = new List<GameObject>();
+    private int slots;
+
+    public MainGameScript Script { get; }
+
+    /// <summary>Inactive holder of the prefabs: they neither run nor are clicked; their clones do.</summary>
+    public GameObject Prefabs { get; }
+
+    public SceneBuilder(Type gameType)
+    {
+        Object("Main Camera").AddComponent<Camera>();
+        Prefabs = new GameObject("Prefabs");
+        Prefabs.SetActive(false);
+        Script = (MainGameScript)Object("SCRIPT").AddComponent(gameType);
+    }
+
+    /// <summary>A new top-level object, inactive until the scene is activated.</summary>
+    public GameObject Object(string name, GameObject parent = null)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        else
+        {
+            go.SetActive(false);
+            roots.Add(go);
+        }
+        return go;
+    }
+
+    public T Object<T>(string name, GameObject parent = null) where T : Component => Object(name, parent).AddComponent<T>();
+
+    /// <summary>Fills every public field of the script still empty; arrays keep their initializer's length.</summary>
+    public void FillFields()
+    {
+        foreach (var f in Script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            var value = f.GetValue(Script);
+            if (f.FieldType.IsArray && value is Array array)
+            {
+                for (var i = 0; i < array.Length; i++)
+                    if (array.GetValue(i) == null || array.GetValue(i) is UnityEngine.Object o && o == null)
+                        array.SetValue(Make(f.FieldType.GetElementType(), f.Name + i), i);
+            }
+            else if (value == null || value is UnityEngine.Object obj && obj == null)
+            {
+                var made = Make(f.FieldType, f.Name);
+                if (made != null) f.SetValue(Script, made);
+            }
+        }
+    }
+
+    private object Make(Type type, string name)
+    {
+        if (type == typeof(AudioClip)) return Clip(name, 1f);
+        if (type == typeof(GameObject)) return Object(name);
+        if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Object(name).AddComponent(type);
+        return null;
+    }
+
+    public static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
+
+    /// <summary>The object at the script's field, or element index of an array field.</summary>
+    public GameObject Field(string field, int index = -1)
+    {
+        var value = Script.GetType().GetField(field).GetValue(Script);
+        if (index >= 0) value = ((IList)value)[index];
+        return value as GameObject ?? (value as Component)?.gameObject;
+    }
+
+    /// <summary>All objects of an array field.</summary>
+    public GameObject[] Fields(string field) =>
+        Enumerable.Range(0, ((IList)Script.GetType().GetField(field).GetValue(Script)).Count).Select(i => Field(field, i)).ToArray();
+
+    /// <summary>Gives the object an ObjectSequence of count children, each named by name(i) and holding the given components.</summary>
+    public ObjectSequence Sequence(GameObject go, int count, Func<int, string> name = null, params Type[] childComponents)
+    {
+        for (var i = 0; i < count; i++)
+        {
+            var child = Object(name != null ? name(i) : go.name + "_" + i, go);
+            foreach (var t in childComponents) child.AddComponent(t);
+        }
+        return go.GetOrAddComponent<ObjectSequence>();
+    }
+
+    /// <summary>Makes the object clickable: a box collider, and a place of its own apart from the others.</summary>
+    public GameObject Clickable(GameObject go)
+    {
+        go.GetOrAddComponent<BoxCollider2D>();
+        go.transform.position = new Vector3(-100 + 3 * (slots % 40), -100 - 3 * (slots / 40), 0);
+        slots++;
+        return go;
+    }
+
+    /// <summary>Puts a top-level object under another one.</summary>
+    public GameObject Under(GameObject go, GameObject parent)
+    {
+        if (roots.Remove(go)) go.SetActive(true);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    /// <summary>Moves the object under the inactive prefab holder.</summary>
+    public GameObject Prefab(GameObject go) => Under(go, Prefabs);
+
+    /// <summary>Activates the scene: Awake runs on every object.</summary>
+    public void Activate()
+    {
+        foreach (var go in roots) go.SetActive(true);
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for LineRendererPro: keeps the points of a line; SetDirty counts a redraw. Nothing is
+// drawn here.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TheKnightsOfUnity.LineRendererPro
+{
+    public class LineRendererPro : MonoBehaviour
+    {
+        public struct LinePoint
+        {
+            public Vector3 position;
+            public float width;
+            public Color color;
+            public int rounded;
+        }
+
+        public List<LinePoint> linePoints = new List<LinePoint>();
+
+        public int Redraws { get; private set; }
+
+        public void SetDirty() => Redraws++;
+    }
+}
