@@ -55,7 +55,7 @@ namespace UnityEngine
         internal static void RegisterBehaviour(MonoBehaviour mb) => behaviours.Add(mb);
 
         public static IEnumerable<GameObject> Objects() => objects.Where(o => !o.destroyed).ToList();
-        internal static IEnumerable<Component> Components() => Objects().SelectMany(o => o.components).Where(c => !c.destroyed);
+        internal static IEnumerable<Component> Components() => objects.Where(o => !o.destroyed).SelectMany(o => o.components).Where(c => !c.destroyed);
 
         /// <summary>Runs one frame.</summary>
         public static void Step()

@@ -93,7 +93,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>The scene's camera.</summary>
-        public static Camera main => Engine.Objects().Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => cached != null ? cached : cached = Engine.Components().OfType<Camera>().FirstOrDefault();
+
+        private static Camera cached;
 
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
         public Vector3 WorldToScreenPoint(Vector3 p) => p;
