@@ -112,9 +112,15 @@ namespace UnityEngine
                     ey = (float)Math.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y)) * Mathf.Rad2Deg;
                     ez = (float)Math.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z)) * Mathf.Rad2Deg;
                 }
-                return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
+                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
             set { this = Euler(value); }
+        }
+
+        private static float Wrap(float angle)
+        {
+            var a = Mathf.Repeat(angle, 360f);
+            return a > 359.999f ? 0f : a;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
