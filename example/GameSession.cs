@@ -182,7 +182,7 @@ public class GameSession
         var animator = go.GetComponent<Animator>();
         if (animator?.CurrentState != null) parts.Add("plays " + animator.CurrentState);
         var sprite = go.GetComponent<SpriteRenderer>();
-        if (sprite != null) parts.Add("alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+        if (sprite != null) parts.Add(sprite.enabled ? "alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "sprite off");
         if (DOTween.Running(go.transform) > 0) parts.Add("moving");
         return go.name + ": " + string.Join(", ", parts);
     }

@@ -10,7 +10,7 @@ using UnityEngine;
 /// <summary>
 /// Builds a game's scene in code, as a scene file would hold it: the script on "SCRIPT", a camera,
 /// every public field of the script that is left empty filled with a new object named after the
-/// field (and its index), then what the game's own scene method adds. All is built inactive and
+/// field (and its index; [ReadOnly] fields are the game's state and stay as they are), then what the game's own scene method adds. All is built inactive and
 /// activated at the end, so Awake sees its fields filled.
 /// </summary>
 public class SceneBuilder
@@ -51,6 +51,8 @@ public class SceneBuilder
     {
         foreach (var f in Script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
+            // A [ReadOnly] field is the game's own state, set while it runs, not part of the scene.
+            if (f.IsDefined(typeof(ReadOnlyAttribute))) continue;
             var value = f.GetValue(Script);
             if (f.FieldType.IsArray && value is Array array)
             {
