@@ -45,7 +45,7 @@ namespace DG.Tweening
             }
             var played = elapsed - delay;
             var cycle = duration <= 0f ? 0 : (int)Math.Floor(played / duration + 1e-6);
-            var done = loops >= 0 && cycle >= loops;
+            var done = loops >= 0 && (cycle >= loops || duration <= 0f);
             var t = done || duration <= 0f ? 1f : (float)((played - cycle * duration) / duration);
             if (done && loops > 0 && loopType == LoopType.Yoyo && loops % 2 == 0) t = 0f;
             else if (!done && loopType == LoopType.Yoyo && cycle % 2 == 1) t = 1f - t;
