@@ -10,8 +10,9 @@ using UnityEngine;
 /// <summary>
 /// Builds a game's scene in code, as a scene file would hold it: the script on "SCRIPT", a camera,
 /// every public field of the script that is left empty filled with a new object named after the
-/// field (and its index; [ReadOnly] fields are the game's state and stay as they are), then what the game's own scene method adds. All is built inactive and
-/// activated at the end, so Awake sees its fields filled.
+/// field (and its index), then what the game's own scene method adds. [ReadOnly] fields are the
+/// game's state and stay as they are. All is built inactive and activated at the end, so Awake
+/// sees its fields filled.
 /// </summary>
 public class SceneBuilder
 {

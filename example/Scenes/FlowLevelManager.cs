@@ -6,13 +6,10 @@ public static partial class Scenes
 {
     /// <summary>Two level templates, each a FlowLevel over a 3x3 GridRep "grid" of clickable FlowCell
     /// cells named cellXY (row X, column Y), a circle's cell holding a FlowCircle named after its
-    /// colour; the line (LineRendererPro and a Renderer) and the effect are prefabs. No level is
-    /// current until the game makes one.</summary>
+    /// colour; the line (LineRendererPro and a Renderer) and the effect are prefabs.</summary>
     public static void FlowLevelManager(SceneBuilder b)
     {
         var game = (FlowLevelManager)b.Script;
-        Object.DestroyImmediate(game.currentLevel);
-        game.currentLevel = null;
         b.Clickable(game.restartButton);
         var line = b.Prefab(b.Object("line")).AddComponent<LineRendererPro>();
         line.gameObject.AddComponent<Renderer>();

@@ -7,12 +7,10 @@ public static partial class Scenes
     /// <summary>Two level templates: the first with the shaking "arrow" as target, the second with
     /// "personajele" and its hint "arrow" (hidden by the game). Each holds the character "wizzard"
     /// (a trigger, WizzardMover, its hidden particle "effect") and a "rock" it may run into; the
-    /// lives are shared. No level is current until the game makes one.</summary>
+    /// lives are shared.</summary>
     public static void WizzardIceLevelManager(SceneBuilder b)
     {
         var game = (WizzardIceLevelManager)b.Script;
-        Object.DestroyImmediate(game.currentLevel);
-        game.currentLevel = null;
         b.Clickable(game.restartButton);
         var lives = b.Object<LifeHUD>("lifeHUD");
         game.levels = new[] { WizzardLevel(b, 0, "arrow", lives), WizzardLevel(b, 1, "personajele", lives) };
