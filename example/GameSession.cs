@@ -29,6 +29,8 @@ public class GameSession
         UnityEngine.Random.InitState(seed);
         DificultyLevel.SelectedDifficulty = difficulty;
         Debug.Output = output;
+        MainGameScript.GameEnded += Ended;
+        AudioSource.Played += Heard;
         Scene = new SceneBuilder(gameType);
         Scene.FillFields();
         typeof(Scenes).GetMethod(gameType.Name, BindingFlags.Static | BindingFlags.Public)?.Invoke(null, new object[] { Scene });
@@ -46,10 +48,7 @@ public class GameSession
             return null;
         }
         current?.Stop();
-        var session = current = new GameSession(type, difficulty, seed, output);
-        MainGameScript.GameEnded += session.Ended;
-        AudioSource.Played += session.Heard;
-        return session;
+        return current = new GameSession(type, difficulty, seed, output);
     }
 
     /// <summary>Lets go of the engine's global hooks.</summary>

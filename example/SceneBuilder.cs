@@ -16,7 +16,8 @@ using UnityEngine;
 /// </summary>
 public class SceneBuilder
 {
-    private readonly List<GameObject> roots = new List<GameObject>();
+    /// <summary>Holds the top-level objects, inactive, until the scene is activated.</summary>
+    private readonly GameObject scene = new GameObject("Scene");
     private int slots;
 
     public MainGameScript Script { get; }
@@ -26,6 +27,7 @@ public class SceneBuilder
 
     public SceneBuilder(Type gameType)
     {
+        scene.SetActive(false);
         Object("Main Camera").AddComponent<Camera>();
         Prefabs = new GameObject("Prefabs");
         Prefabs.SetActive(false);
@@ -36,12 +38,7 @@ public class SceneBuilder
     public GameObject Object(string name, GameObject parent = null)
     {
         var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        else
-        {
-            go.SetActive(false);
-            roots.Add(go);
-        }
+        go.transform.SetParent((parent ?? scene).transform, false);
         return go;
     }
 
@@ -114,7 +111,6 @@ public class SceneBuilder
     /// <summary>Puts a top-level object under another one.</summary>
     public GameObject Under(GameObject go, GameObject parent)
     {
-        if (roots.Remove(go)) go.SetActive(true);
         go.transform.SetParent(parent.transform, false);
         return go;
     }
@@ -122,9 +118,12 @@ public class SceneBuilder
     /// <summary>Moves the object under the inactive prefab holder.</summary>
     public GameObject Prefab(GameObject go) => Under(go, Prefabs);
 
-    /// <summary>Activates the scene: Awake runs on every object.</summary>
+    /// <summary>Activates the scene at once: Awake runs on every object, in order; an object that an
+    /// Awake hides stays hidden. The objects then stand at the top level.</summary>
     public void Activate()
     {
-        foreach (var go in roots) go.SetActive(true);
+        scene.SetActive(true);
+        foreach (Transform t in scene.transform) t.SetParent(null);
+        UnityEngine.Object.DestroyImmediate(scene);
     }
 }
