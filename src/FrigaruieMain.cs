@@ -245,7 +245,7 @@ public class FrigaruieMain : MainGameScript
                         {
                             target.GetComponent<ObjectSequence>().CurrentChildIndex = 0;
                             firstSideNr[0] = 0;
-                        } else if (loadBars[0].transform.position.x > -5.517f)
+                        } else if (loadBars[0].transform.position.x > -5.571f)
                         {
                             target.GetComponent<ObjectSequence>().CurrentChildIndex = 2;
                             firstSideNr[0] = 2;
@@ -326,7 +326,7 @@ public class FrigaruieMain : MainGameScript
                             }
 
                         }
-                        else if (loadBars[0].transform.localPosition.x > (-5.517f))
+                        else if (loadBars[0].transform.localPosition.x > (-5.571f))
                         {
                             if (firstSideNr[0] == 2 || firstSideNr[0] == 0)
                             {
