@@ -24,10 +24,6 @@ public static partial class Scenes
             b.Object<BoxCollider2D>("wall", levels[i]);
             b.Object<BoxCollider2D>(i == 9 ? "castle" : "turn", levels[i]);
         }
-        var game = (LabirintLevelManager)b.Script;
-        game.levels = levels;
-        // The character in play is the game's to set, not the scene's.
-        Object.DestroyImmediate(b.Field("currentCharacter"));
-        game.currentCharacter = null;
+        ((LabirintLevelManager)b.Script).levels = levels;
     }
 }
