@@ -135,7 +135,7 @@ namespace UnityEngine
             return new Vector3(p.x, p.y, p.z);
         }
 
-        public override string ToString() => eulerAngles.ToString();
+        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00}, {w:0.00})";
     }
 
     public struct Color
