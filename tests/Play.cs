@@ -17,6 +17,8 @@ public class Play
     public Play Do(params string[] commands)
     {
         foreach (var c in commands) Session.Execute(c);
+        // A game that no longer ends fails here rather than keeping a loop of the test going.
+        Assert.True(UnityEngine.Time.time < 600, "the game ran past ten minutes");
         return this;
     }
 
