@@ -176,7 +176,9 @@ public class GameSession
         var parts = new List<string> { go.activeInHierarchy ? "active" : "hidden", "at " + go.transform.position };
         var sequence = go.GetComponent<ObjectSequence>();
         if (sequence != null) parts.Add("shows " + sequence.CurrentChildIndex + " " + sequence.CurrentChild?.name);
-        var effects = go.GetComponents<Behaviour>().Where(b => b.GetType().Name.StartsWith("_2dxFX") && b.enabled).Select(b => b.GetType().Name).ToList();
+        // The shown child's effects are seen on the object too.
+        var effects = go.GetComponents<Behaviour>().Concat(sequence?.CurrentChild?.GetComponents<Behaviour>() ?? new Behaviour[0])
+            .Where(b => b.GetType().Name.StartsWith("_2dxFX") && b.enabled).Select(b => b.GetType().Name).ToList();
         if (effects.Count > 0) parts.Add("effects " + string.Join(",", effects));
         var animator = go.GetComponent<Animator>();
         if (animator?.CurrentState != null) parts.Add("plays " + animator.CurrentState);
