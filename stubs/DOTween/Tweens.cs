@@ -10,9 +10,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad }
+    public enum Ease { Unset, Linear, OutSine, OutQuad }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd }
 
     public enum PathType { Linear, CatmullRom }
 
@@ -58,11 +58,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
                 case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 default: return 1f - (1f - t) * (1f - t);
             }
         }
@@ -165,7 +161,6 @@ namespace DG.Tweening
             }, t =>
             {
                 if (mode == RotateMode.WorldAxisAdd) tr.rotation = Quaternion.Euler(end * t) * startRot;
-                else if (mode == RotateMode.LocalAxisAdd) tr.rotation = startRot * Quaternion.Euler(end * t);
                 else tr.rotation = Quaternion.Euler(Vector3.LerpUnclamped(startEuler, end, t));
             });
         }

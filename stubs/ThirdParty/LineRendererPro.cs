@@ -1,5 +1,4 @@
-// Stand-in for LineRendererPro: keeps the points of a line; SetDirty counts a redraw. Nothing is
-// drawn here.
+// Stand-in for LineRendererPro: keeps the points of a line. Nothing is drawn here.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -17,8 +16,7 @@ namespace TheKnightsOfUnity.LineRendererPro
 
         public List<LinePoint> linePoints = new List<LinePoint>();
 
-        public int Redraws { get; private set; }
-
-        public void SetDirty() => Redraws++;
+        /// <summary>Asks for a redraw of the points: nothing to do without a renderer.</summary>
+        public void SetDirty() { }
     }
 }

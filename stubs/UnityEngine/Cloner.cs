@@ -39,7 +39,6 @@ namespace UnityEngine
             go.SetActive(false);
             map[source] = go;
             map[source.transform] = go.transform;
-            go.tag = source.tag;
             go.transform.localPosition = source.transform.localPosition;
             go.transform.localRotation = source.transform.localRotation;
             go.transform.localScale = source.transform.localScale;

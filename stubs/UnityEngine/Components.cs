@@ -58,12 +58,9 @@ namespace UnityEngine
         public bool isKinematic;
         public Vector2 velocity;
         public float rotation;
-        public float angularVelocity;
-        public float gravityScale = 1f;
-        public float mass = 1f;
         public bool sleeping;
 
-        public void AddForce(Vector2 force) => velocity += force * (Engine.FrameTime / mass);
+        public void AddForce(Vector2 force) => velocity += force * Engine.FrameTime;
         public void Sleep() => sleeping = true;
         public void WakeUp() => sleeping = false;
     }
@@ -76,24 +73,17 @@ namespace UnityEngine
     public class Renderer : Behaviour
     {
         public string sortingLayerName = "Default";
-        public int sortingOrder;
         public Material material = new Material();
     }
-
-    public class Sprite : Object { }
 
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public Sprite sprite;
-        public bool flipX, flipY;
     }
 
     public class LineRenderer : Renderer
     {
         private readonly List<Vector3> points = new List<Vector3> { Vector3.zero, Vector3.zero };
-        public float startWidth = 1f, endWidth = 1f;
-        public bool useWorldSpace = true;
 
         public int positionCount
         {
@@ -106,13 +96,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => points[index] = position;
-        public Vector3 GetPosition(int index) => points[index];
-
-        public void SetPositions(Vector3[] positions)
-        {
-            positionCount = positions.Length;
-            for (var i = 0; i < positions.Length; i++) points[i] = positions[i];
-        }
     }
 
     public class AnimationClip : Object
@@ -142,7 +125,6 @@ namespace UnityEngine
         public struct Particle
         {
             public Vector3 position;
-            public float remainingLifetime;
         }
 
         private readonly List<double> births = new List<double>();
@@ -175,7 +157,7 @@ namespace UnityEngine
         {
             var n = Math.Min(particles.Length, births.Count);
             for (var i = 0; i < n; i++)
-                particles[i] = new Particle { position = transform.position, remainingLifetime = (float)(births[i] + startLifetime - Engine.Now) };
+                particles[i] = new Particle { position = transform.position };
             return n;
         }
 

@@ -159,9 +159,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
             invokes.RemoveAll(i => i.target == mb && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            invokes.Any(i => i.target == mb && i.method == method);
-
         private static void RunInvokes()
         {
             foreach (var call in invokes.OrderBy(i => i.due).ToList())

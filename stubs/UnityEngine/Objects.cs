@@ -44,9 +44,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             Cloner.Clone(original, parent, null, null);
-
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Components().OfType<T>().FirstOrDefault(c => ((Component)(Object)c).gameObject.activeInHierarchy);
     }
 
     public sealed class GameObject : Object
@@ -74,7 +71,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-        public string tag { get; set; } = "Untagged";
 
         public void SetActive(bool value)
         {
@@ -122,16 +118,6 @@ namespace UnityEngine
             foreach (var child in go.transform.children.ToList()) Collect(child.gameObject, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
-
         /// <summary>An active object by name, or by a path of names separated by '/'.</summary>
         public static GameObject Find(string name)
         {
@@ -155,21 +141,18 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -180,8 +163,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -208,8 +189,6 @@ namespace UnityEngine
             get => parentT;
             set => SetParent(value, true);
         }
-
-        public Transform root => parentT is null ? this : parentT.root;
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
@@ -257,12 +236,8 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => parentT is null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
-
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -283,12 +258,6 @@ namespace UnityEngine
             return parentT is null ? local : parentT.TransformVector(local);
         }
 
-        public Vector3 TransformDirection(Vector3 v) => rotation * v;
-
-        public void Translate(Vector3 v) => position += v;
-
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-
         private static float Div(float a, float b) => b == 0f ? 0f : a / b;
     }
 
@@ -300,10 +269,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)]
     public class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
-    }
 }

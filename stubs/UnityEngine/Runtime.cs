@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float time => (float)Engine.Now;
         public static float deltaTime => Engine.FrameTime;
         public static float fixedDeltaTime => Engine.FrameTime;
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Random
@@ -26,8 +25,6 @@ namespace UnityEngine
 
         /// <summary>A number from min to max, both included.</summary>
         public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
-
-        public static float value => (float)generator.NextDouble();
     }
 
     public static class Debug
@@ -36,11 +33,10 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
 
         public static void Log(object message) => Output(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
     }
 
-    public enum KeyCode { None, Space, UpArrow, DownArrow, LeftArrow, RightArrow, Escape, Return }
+    public enum KeyCode { None, Space, UpArrow, DownArrow }
 
     public static class Input
     {
@@ -87,7 +83,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => !buttonsNow[button] && buttonsBefore[button];
         public static bool GetKey(KeyCode key) => keysNow.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysNow.Contains(key) && !keysBefore.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !keysNow.Contains(key) && keysBefore.Contains(key);
     }
 
     public class Camera : Behaviour
