@@ -125,7 +125,7 @@ public class EduUtilsTests
         Frame(0, true);
         Frame(5, true);
         Frame(5, false);
-        Assert.Equal(new[] { "a DOWN", "b UP" }, events);
+        Assert.Equal(new[] { "a DOWN" }, events);
 
         events.Clear();
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
@@ -133,7 +133,7 @@ public class EduUtilsTests
         Frame(5, true);
         Frame(0, true);
         Frame(0, false);
-        Assert.Equal(new[] { "a DOWN", "b ENTER", "a ENTER", "a UP", "a CLICK" }, events);
+        Assert.Equal(new[] { "a DOWN", "b ENTER", "a ENTER", "a CLICK" }, events);
     }
 
     [Fact]

@@ -18,8 +18,6 @@ namespace EduSoft
         private bool drawing = true;
         private LineRenderer line;
 
-        public bool IsDrawing => drawing;
-
         void Awake()
         {
             line = gameObject.GetOrAddComponent<LineRenderer>();

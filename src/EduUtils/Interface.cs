@@ -18,18 +18,10 @@ namespace EduUtils.Interface
         /// <summary>Raised on every die call; the start stops at the first.</summary>
         public static event System.Action<EndMode> GameEnded;
 
-        /// <summary>Whether die has been called on this game.</summary>
-        public bool Ended { get; private set; }
-
-        /// <summary>How this game ended, once Ended is set.</summary>
-        public EndMode Result { get; private set; }
-
         /// <summary>Ends the game: 0 lost, 1 (or more) won.</summary>
         public void die(int result)
         {
-            Ended = true;
-            Result = result > 0 ? EndMode.GOOD : EndMode.BAD;
-            GameEnded?.Invoke(Result);
+            GameEnded?.Invoke(result > 0 ? EndMode.GOOD : EndMode.BAD);
         }
 
         public void die(EndMode mode)

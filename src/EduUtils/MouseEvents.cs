@@ -8,7 +8,6 @@ namespace EduUtils.Events
     public enum MouseEventType
     {
         DOWN,
-        UP,
         CLICK,
         ENTER,
         MouseDown = DOWN,
@@ -34,9 +33,9 @@ namespace EduUtils.Events
     }
 
     /// <summary>
-    /// Each frame: DOWN on press over an object, UP and CLICK on release (CLICK only over the
-    /// object pressed), ENTER when the held pointer comes onto another object, the last only with
-    /// captureMouseMouveEvents. Left button only.
+    /// Each frame: DOWN on press over an object, CLICK on release over the object pressed, ENTER
+    /// when the held pointer comes onto another object, the last only with captureMouseMouveEvents.
+    /// Left button only.
     /// </summary>
     public class MouseEventProccessor : MonoBehaviour
     {
@@ -82,7 +81,6 @@ namespace EduUtils.Events
             }
             if (Input.GetMouseButtonUp(0))
             {
-                Send(over, MouseEventType.UP);
                 if (over != null && over == pressed)
                 {
                     Send(over, MouseEventType.CLICK);

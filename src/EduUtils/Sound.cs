@@ -57,7 +57,7 @@ namespace EduUtils.Sound
         {
             if (!layers.TryGetValue(name, out var layer))
             {
-                layer = new SoundLayer(name);
+                layer = new SoundLayer();
                 layers[name] = layer;
             }
             return layer;
@@ -94,7 +94,7 @@ namespace EduUtils.Sound
             layers.Clear();
             foreach (var name in new[] { "BACKGROUND", "SFX", "VOICE" })
             {
-                layers[name] = new SoundLayer(name);
+                layers[name] = new SoundLayer();
             }
         }
     }
@@ -104,13 +104,6 @@ namespace EduUtils.Sound
     {
         private float volume = 1f;
         internal readonly List<AudibleSound> sounds = new List<AudibleSound>();
-
-        public SoundLayer(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
 
         public float Volume
         {

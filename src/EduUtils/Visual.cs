@@ -3,22 +3,20 @@ using UnityEngine;
 
 namespace EduUtils.Visual
 {
-    /// <summary>Scales its object along x: 100 percent is fullScale, 0 is nothing.</summary>
+    /// <summary>Scales its object along x: 100 percent is a scale of 1, 0 is nothing.</summary>
     public class ScalingBar : MonoBehaviour
     {
-        public float fullScale = 1f;
-
         private float value = 100f;
 
-        /// <summary>From 0 to 100; values outside are clamped.</summary>
+        /// <summary>From 0 to 100.</summary>
         public float precentage
         {
             get { return value; }
             set
             {
-                this.value = Mathf.Clamp(value, 0f, 100f);
+                this.value = value;
                 var scale = transform.localScale;
-                scale.x = fullScale * this.value / 100f;
+                scale.x = this.value / 100f;
                 transform.localScale = scale;
             }
         }
