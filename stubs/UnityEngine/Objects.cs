@@ -63,11 +63,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject(string name, params Type[] types) : this(name)
-        {
-            foreach (var t in types) AddComponent(t);
-        }
-
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
@@ -121,9 +116,8 @@ namespace UnityEngine
         /// <summary>An active object by name, or by a path of names separated by '/'.</summary>
         public static GameObject Find(string name)
         {
-            var parts = name.Trim('/').Split('/');
-            return Engine.Objects().FirstOrDefault(go => go.activeInHierarchy && Matches(go.transform, parts, parts.Length - 1)
-                && (!name.StartsWith("/") || go.transform.parent == null || parts.Length == 1));
+            var parts = name.Split('/');
+            return Engine.Objects().FirstOrDefault(go => go.activeInHierarchy && Matches(go.transform, parts, parts.Length - 1));
         }
 
         private static bool Matches(Transform t, string[] parts, int i)
