@@ -21,7 +21,7 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Called by the tween replacement at the end of each frame.</summary>
-        public static event Action LateFrame;
+        internal static event Action LateFrame;
 
         private class InvokeCall
         {
@@ -109,7 +109,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name, if the behaviour has it.</summary>
-        public static bool Call(MonoBehaviour mb, string name, object arg = null)
+        internal static bool Call(MonoBehaviour mb, string name, object arg = null)
         {
             var m = Find(mb.GetType(), name);
             if (m == null) return false;
