@@ -20,8 +20,6 @@ public class GameSession
     /// <summary>GOOD or BAD once the game has called die; the run ends there.</summary>
     public string End { get; private set; }
 
-    public SceneBuilder Scene { get; }
-
     private GameSession(Type gameType, int difficulty, int seed, Action<string> output)
     {
         this.output = output;
@@ -31,10 +29,10 @@ public class GameSession
         Debug.Output = output;
         MainGameScript.GameEnded += Ended;
         AudioSource.Played += Heard;
-        Scene = new SceneBuilder(gameType);
-        Scene.FillFields();
-        typeof(Scenes).GetMethod(gameType.Name, BindingFlags.Static | BindingFlags.Public)?.Invoke(null, new object[] { Scene });
-        Scene.Activate();
+        var scene = new SceneBuilder(gameType);
+        scene.FillFields();
+        typeof(Scenes).GetMethod(gameType.Name, BindingFlags.Static | BindingFlags.Public)?.Invoke(null, new object[] { scene });
+        scene.Activate();
     }
 
     /// <summary>Starts a game by its class name; null, with a line said, when there is no such game.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using EduUtils.GameUtil;
@@ -23,14 +22,13 @@ public class SceneBuilder
     public MainGameScript Script { get; }
 
     /// <summary>Inactive holder of the prefabs: they neither run nor are clicked; their clones do.</summary>
-    public GameObject Prefabs { get; }
+    private readonly GameObject prefabs = new GameObject("Prefabs");
 
     public SceneBuilder(Type gameType)
     {
         scene.SetActive(false);
         Object("Main Camera").AddComponent<Camera>();
-        Prefabs = new GameObject("Prefabs");
-        Prefabs.SetActive(false);
+        prefabs.SetActive(false);
         Script = (MainGameScript)Object("SCRIPT").AddComponent(gameType);
     }
 
@@ -116,7 +114,7 @@ public class SceneBuilder
     }
 
     /// <summary>Moves the object under the inactive prefab holder.</summary>
-    public GameObject Prefab(GameObject go) => Under(go, Prefabs);
+    public GameObject Prefab(GameObject go) => Under(go, prefabs);
 
     /// <summary>Activates the scene at once: Awake runs on every object, in order; an object that an
     /// Awake hides stays hidden. The objects then stand at the top level.</summary>

@@ -41,8 +41,6 @@ namespace UnityEngine
     {
         public Collision2D(Collider2D other) { collider = other; }
         public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics2D

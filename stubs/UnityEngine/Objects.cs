@@ -205,18 +205,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public int GetSiblingIndex() => parentT is null ? 0 : parentT.children.IndexOf(this);
 
-        public Transform Find(string n)
-        {
-            var parts = n.Split('/');
-            Transform t = this;
-            foreach (var part in parts)
-            {
-                t = t.children.FirstOrDefault(c => c.name == part);
-                if (t is null) return null;
-            }
-            return t;
-        }
-
         public Vector3 position
         {
             get => parentT is null ? localPosition : parentT.TransformPoint(localPosition);
