@@ -9,11 +9,10 @@ public static partial class Scenes
     public static void IceCracker(SceneBuilder b)
     {
         foreach (var stick in b.Fields("stick")) b.Sequence(b.Clickable(stick), 5, i => "color" + i, typeof(_2dxFX_Outline));
-        var ice = b.Object("ice");
         var sets = b.Fields("colorSets");
         for (var n = 0; n < 5; n++)
         {
-            b.Under(sets[n], ice).SetActive(false);
+            sets[n].SetActive(false);
             foreach (var spot in b.Fields("set" + (n + 1) + "Colors")) b.Sequence(b.Clickable(b.Under(spot, sets[n])), 5, i => "color" + i);
         }
         b.Sequence(b.Prefab(b.Field("cracks")), 7);

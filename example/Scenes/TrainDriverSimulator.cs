@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    /// <summary>Under "tools", ten clickable buckets "bucket0".."bucket9" and ten shovels
+    /// <summary>Ten clickable buckets "bucket0".."bucket9" and ten shovels
     /// "shovel0".."shovel9" (each with a tinted child "blade"), each with an Animator and a ToolAnim
     /// whose clip ends with the animComplete event; the targets showing the counts 1..10 ("coal1"..,
     /// "water1"..); the two clickable check buttons with SpriteRenderers; the bad effect prefab with
@@ -12,11 +12,10 @@ public static partial class Scenes
         var game = (TrainDriverSimulator)b.Script;
         game.allBuckets = new GameObject[10];
         game.allShowels = new GameObject[10];
-        var tools = b.Object("tools");
         for (var i = 0; i < 10; i++)
         {
-            game.allBuckets[i] = TrainTool(b, tools, "bucket", i);
-            game.allShowels[i] = TrainTool(b, tools, "shovel", i);
+            game.allBuckets[i] = TrainTool(b, "bucket", i);
+            game.allShowels[i] = TrainTool(b, "shovel", i);
             b.Object("blade", game.allShowels[i]);
         }
         b.Sequence(b.Field("coalTarget"), 10, i => "coal" + (i + 1));
@@ -26,9 +25,9 @@ public static partial class Scenes
         b.Prefab(b.Field("badFXPrefab")).AddComponent<ParticleSystem>();
     }
 
-    private static GameObject TrainTool(SceneBuilder b, GameObject tools, string kind, int i)
+    private static GameObject TrainTool(SceneBuilder b, string kind, int i)
     {
-        var tool = b.Clickable(b.Object(kind + i, tools));
+        var tool = b.Clickable(b.Object(kind + i));
         tool.AddComponent<Animator>();
         var anim = tool.AddComponent<ToolAnim>();
         anim.targetClipName = kind + "_use";
