@@ -6,6 +6,7 @@ using System.Reflection;
 using DG.Tweening;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
+using EduUtils.Sound;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +25,7 @@ public class GameSession
     {
         this.output = output;
         Engine.Reset();
+        SoundManager.reset();
         UnityEngine.Random.InitState(seed);
         DificultyLevel.SelectedDifficulty = difficulty;
         Debug.Output = output;
@@ -142,7 +144,7 @@ public class GameSession
                 Frame();
                 return true;
             case "show":
-                output(Show(Find(w[1])));
+                output(Show(Find(string.Join(" ", w.Skip(1)))));
                 return true;
             default:
                 output("unknown command: " + w[0]);
@@ -183,6 +185,8 @@ public class GameSession
         var sprite = go.GetComponent<SpriteRenderer>();
         if (sprite != null) parts.Add(sprite.enabled ? "alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "sprite off");
         if (DOTween.Running(go.transform) > 0) parts.Add("moving");
+        var source = go.GetComponent<AudioSource>();
+        if (source != null) parts.Add(source.isPlaying ? "plays " + source.clip.name + " at volume " + source.volume.ToString("0.000", CultureInfo.InvariantCulture) : "silent");
         return go.name + ": " + string.Join(", ", parts);
     }
 }

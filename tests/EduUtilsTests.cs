@@ -83,21 +83,23 @@ public class EduUtilsTests
     }
 
     [Fact]
-    public void SoundsPlayAtTheirLayerVolumeUntilResetPutsItBack()
+    public void SoundsPlayAtTheirLayerVolumeAndResetLeavesThemPlaying()
     {
+        SoundManager.reset();
         var manager = SoundManager.getInstance();
         var clip = manager.addSound(AudioClip.Create("bg", 2000, 1, 1000, false), "BACKGROUND");
         manager.getLayerByName("BACKGROUND").Volume *= 0.5f;
         var playing = manager.Play(clip);
         Assert.Equal(0.5f, playing.Source.volume);
         Assert.Equal(2f, playing.Sound.Length);
-        Engine.Run(1f);
-        Assert.True(playing.IsPlaying);
-        Engine.Run(1.1f);
-        Assert.False(playing.IsPlaying);
 
         SoundManager.reset();
         Assert.Equal(1f, manager.getLayerByName("BACKGROUND").Volume);
+        Engine.Run(1f);
+        Assert.True(playing.IsPlaying);
+        Assert.Equal(0.5f, playing.Source.volume);
+        Engine.Run(1.1f);
+        Assert.False(playing.IsPlaying);
     }
 
     [Fact]

@@ -12,12 +12,6 @@ namespace EduUtils.Sound
         private readonly Dictionary<string, SoundLayer> layers = new Dictionary<string, SoundLayer>();
         private readonly List<SoundClip> sounds = new List<SoundClip>();
 
-        static SoundManager()
-        {
-            // A new scene starts without the old one's sounds.
-            Engine.ResetHooks += reset;
-        }
-
         private SoundManager()
         {
             ResetLayers();
@@ -32,14 +26,14 @@ namespace EduUtils.Sound
             return instance;
         }
 
-        /// <summary>Stops and drops every sound and puts the layers back at volume 1.</summary>
+        /// <summary>Starts the manager afresh: no registered sounds, and the layers back at volume 1.
+        /// Sounds already playing go on at the volume they were started with.</summary>
         public static void reset()
         {
             if (instance == null)
             {
                 return;
             }
-            instance.StopAll();
             instance.sounds.Clear();
             instance.ResetLayers();
         }
