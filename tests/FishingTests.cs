@@ -43,7 +43,10 @@ public class FishingTests
     [Fact]
     public void TwentyGoodCatchesWin()
     {
-        var play = Catch(new Play("Fishing"), 20);
+        var play = Catch(new Play("Fishing"), 3);
+        Assert.True(play.Session.Find("fishBucket0").activeSelf);
+        Assert.False(play.Session.Find("fishBucket1").activeSelf);
+        Catch(play, 20);
         Assert.Equal("GOOD", play.End);
         Assert.All(Enumerable.Range(0, 5), i => Assert.True(play.Session.Find("fishBucket" + i).activeSelf));
     }

@@ -4,7 +4,7 @@ public static partial class Scenes
 {
     /// <summary>The fish, a clickable prefab showing one of four colours, each colour showing one of
     /// 32 symbols, named good0..good11 and bad12..bad31 as a player tells them apart; the effect a
-    /// prefab.</summary>
+    /// prefab; the basket's five fish hidden until the catches show them.</summary>
     public static void Fishing(SceneBuilder b)
     {
         var fish = b.Prefab(b.Field("fish"));
@@ -12,5 +12,6 @@ public static partial class Scenes
         b.Sequence(fish, 4, i => "color" + i);
         foreach (Transform color in fish.transform) b.Sequence(color.gameObject, 32, i => (i < 12 ? "good" : "bad") + i);
         b.Prefab(b.Field("effect"));
+        foreach (var fishInBasket in b.Fields("fishBucket")) fishInBasket.SetActive(false);
     }
 }
