@@ -10,7 +10,6 @@ namespace EduUtils.Sound
         private static SoundManager instance;
 
         private readonly Dictionary<string, SoundLayer> layers = new Dictionary<string, SoundLayer>();
-        private readonly List<SoundClip> sounds = new List<SoundClip>();
 
         private SoundManager()
         {
@@ -26,24 +25,21 @@ namespace EduUtils.Sound
             return instance;
         }
 
-        /// <summary>Starts the manager afresh: no registered sounds, and the layers back at volume 1.
-        /// Sounds already playing go on at the volume they were started with.</summary>
+        /// <summary>Starts the manager afresh: the layers back at volume 1. Sounds already playing go
+        /// on at the volume they were started with.</summary>
         public static void reset()
         {
             if (instance == null)
             {
                 return;
             }
-            instance.sounds.Clear();
             instance.ResetLayers();
         }
 
         public SoundClip addSound(AudioClip clip, string layer)
         {
             getLayerByName(layer);
-            var sound = new SoundClip(clip, layer);
-            sounds.Add(sound);
-            return sound;
+            return new SoundClip(clip, layer);
         }
 
         /// <summary>The layer of that name; an unknown name makes a new layer at volume 1.</summary>
