@@ -142,7 +142,9 @@ public class FaraonDecor : MainGameScript {
                 if (!isOut && !nowOpen.Contains(target))
                 {
                     // Button, background and panel items all move by the same 4.47 units so they
-                    // stay aligned; closing moves them back by the same amount.
+                    // stay aligned; closing moves them back by the same amount. A slide still
+                    // running is finished first, so each move starts from its resting place.
+                    bg.transform.DOComplete();
                     target.transform.DOMove(new Vector3(target.transform.position.x + 4.47f, target.transform.position.y, 0f), .2f, false);
                     bg.transform.DOMove(new Vector3(bg.transform.position.x + 4.47f, bg.transform.position.y, 0f), .2f, false);
 
@@ -200,14 +202,18 @@ public class FaraonDecor : MainGameScript {
                 }
                 else if (isOut && nowOpen.Contains(target))
                 {
+                    target.transform.DOComplete();
+                    bg.transform.DOComplete();
                     target.transform.DOMove(new Vector3(target.transform.position.x - 4.47f, target.transform.position.y, 0f), .2f, false);
                     bg.transform.DOMove(new Vector3(bg.transform.position.x - 4.47f, bg.transform.position.y, 0f), .2f, false);
 
                     for (int i = 0; i < allSmall[curIndex].Length; i++)
                     {
-                        // back runs once per panel item, and each run clears nowOpen; opening is
-                        // already possible again because isOut goes false at once.
-                        allSmall[curIndex][i].transform.DOMove(new Vector3(allSmall[curIndex][i].transform.position.x - 4.47f, allSmall[curIndex][i].transform.position.y, 0f), .2f, false).OnComplete(back);
+                        // back runs once per panel item, and each run takes this button out of
+                        // nowOpen; opening another panel is already possible because isOut goes
+                        // false at once.
+                        allSmall[curIndex][i].transform.DOComplete();
+                        allSmall[curIndex][i].transform.DOMove(new Vector3(allSmall[curIndex][i].transform.position.x - 4.47f, allSmall[curIndex][i].transform.position.y, 0f), .2f, false).OnComplete(() => back(target));
                     }
 
                     for (int i = 0; i < buttons.Length; i++)
@@ -221,9 +227,9 @@ public class FaraonDecor : MainGameScript {
         }
     }
 
-    private void back()
+    private void back(GameObject closed)
     {
-        nowOpen = new List<GameObject>();
+        nowOpen.Remove(closed);
     }
 
     // Update is called once per frame

@@ -134,13 +134,14 @@ public class Fishing : MainGameScript
     }
     private void checkFish(GameObject target, MouseEventType type)
     {
-        // A bad fish is added to clickedAlready so clicking it again cannot take a second life;
-        // good fish are destroyed, so they need no entry.
+        // A fish is added to clickedAlready so clicking it again cannot take a second life or,
+        // while the hook is still on its way to a good one, count a second catch.
         if (type == MouseEventType.CLICK && canClick == true && !clickedAlready.Contains(target))
         {
             if(target.GetComponent<ObjectSequence>().CurrentChild.GetComponentInChildren<ObjectSequence>().CurrentChildIndex < (uint)12)
             {
                 Debug.Log("ok");
+                clickedAlready.Add(target);
                 //sound
                 sManager.Play(goodFXClip);
 
@@ -155,8 +156,11 @@ public class Fishing : MainGameScript
                 0,
                 rotationZ));
                 // The hook's start position is saved so back() can return it there after the
-                // catch.
-                initPos2 = undita.transform.position;
+                // catch; while the hook is still moving it is not at its start.
+                if (!DOTween.IsTweening(undita.transform))
+                {
+                    initPos2 = undita.transform.position;
+                }
                 undita.transform.DOMove(new Vector3(target.transform.position.x, target.transform.position.y, 0), 0.15f).SetEase(Ease.Linear).OnComplete(() =>
                 {
                     back(target);
@@ -231,15 +235,15 @@ public class Fishing : MainGameScript
         }
         else if(couner == 5)
         {
-            // CancelInvoke also drops any pending showFishInBasket; the old spawn schedule has to
-            // be cancelled before a new one starts, or both would run.
-            CancelInvoke();
+            // The old spawn schedule has to be cancelled before a new one starts, or both would
+            // run; a pending showFishInBasket stays.
+            CancelInvoke("sendFish");
             speed = 8.5f;
             InvokeRepeating("sendFish", 0f, 2f);
         }
         else if(couner == 13)
         {
-            CancelInvoke();
+            CancelInvoke("sendFish");
             speed = 7f;
             InvokeRepeating("sendFish", 0f, 1f);
         }

@@ -185,9 +185,9 @@ public class FrigaruieMain : MainGameScript
         GameObject poofEffectClone = (GameObject)Instantiate(poofEffect);
         poofEffectClone.transform.position = allFrig[curNr].transform.position;
         allFrig[curNr].transform.position = new Vector3(posX[curNr], posYFirst, 0f);
-        // The bar is first placed at the item's saved spot, then its X is set in local space just
-        // below; only the Y of this move remains.
-        loadBars[curNr].transform.position = initPosFrig[curNr];
+        // The bar is first placed at its saved spot, then its X is set in local space just below;
+        // only the Y of this move remains.
+        loadBars[curNr].transform.position = initPosBar[curNr];
         if (curNr == 0)
         {
             loadBars[curNr].transform.localPosition = new Vector3(-8.646f, loadBars[curNr].transform.localPosition.y, 0f);

@@ -124,13 +124,15 @@ public class NoGoodIdeasGame : MainGameScript
                 {
                     Debug.Log("good click!");
                     canClickOnOK = false;
+                    canClick = false;
                     sManager.Play(goodFXClip);
                     
                     GameObject curEffect = GameObject.Instantiate(effect) as GameObject;
                     curEffect.transform.position = selectedOutline.gameObject.transform.position;
                     
 
-                    // canClickOnOK was cleared above, so OK cannot score twice during the delay.
+                    // canClickOnOK and canClick were cleared above, so no frame can be selected and
+                    // OK cannot score twice during the delay.
                     Invoke("reloadGame", 1.5f);
                 } 
                 else {
@@ -155,9 +157,9 @@ public class NoGoodIdeasGame : MainGameScript
 
     private void reloadGame()
     {
-        // asked is raised before each question, so with 5 the game ends only after the sixth
-        // correct answer.
-        if (asked > questionsToAsk) {
+        // asked is raised before each question, so with 5 the game ends after the fifth correct
+        // answer.
+        if (asked >= questionsToAsk) {
             Debug.Log("end game good");
             canClick = false;
             die(1);
@@ -205,7 +207,7 @@ public class NoGoodIdeasGame : MainGameScript
         asked++;
         // The asked picture's block is added to the second randomizer so the three other pictures
         // are drawn from the rest.
-        Randomizer otherRandomizer = new Randomizer(1, 26);
+        Randomizer otherRandomizer = new Randomizer(1, 27);
         List<int> indexArr = new List<int>();
 
 

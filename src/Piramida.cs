@@ -179,6 +179,8 @@ public class Piramida : MainGameScript {
                     // Stops the blink1/blink2 repeats so they stop toggling the brick that has
                     // just been completed.
                     CancelInvoke();
+                    // No button answers until doGame sets up the next brick.
+                    canClick = false;
                     Debug.Log("ok");
                     sManager.Play(goodFXClip);
                     piramidPieces[brickCounter].SetActive(true);

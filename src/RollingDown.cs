@@ -68,7 +68,7 @@ public class RollingDown: MainGameScript {
     private void jumpUp(GameObject target, MouseEventType type) {
 
         // Wheel spin is paused while airborne and resumed in katt1 after landing.
-        if(type == MouseEventType.MOUSE_DOWN && canClick) {
+        if(type == MouseEventType.MOUSE_DOWN && canClick && !isEnd) {
             for(int i = 0; i<wheels.Length; i++)
                 wheels[i].transform.DOPause();
             canClick = false;
@@ -82,7 +82,7 @@ public class RollingDown: MainGameScript {
     }
 
     private void goDown(GameObject target, MouseEventType type) {
-        if(type == MouseEventType.MOUSE_DOWN && canClick) {
+        if(type == MouseEventType.MOUSE_DOWN && canClick && !isEnd) {
             canClick = false;
             peopleInCart.transform.DOMove(new Vector3(peopleInCart.transform.position.x, peopleInCart.transform.position.y - 1f, 0), 0.1f).SetEase(Ease.Linear);
 			sManager.Play(slideFXClip);

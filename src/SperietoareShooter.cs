@@ -104,8 +104,8 @@ public class SperietoareShooter : MainGameScript
         Debug.Log("launched");
         arrow.GetComponent<Rigidbody2D>().isKinematic = false;
         // The direction is taken from the click position stored at fire time, not from the mouse
-        // position when launch finally runs.
-        Vector2 direction = (curMousePos - arrow.transform.position).normalized;
+        // position when launch finally runs; only its x and y give the direction.
+        Vector2 direction = ((Vector2)(curMousePos - arrow.transform.position)).normalized;
         arrow.GetComponent<Rigidbody2D>().AddForce(direction * 4000);
     }
 

@@ -37,7 +37,10 @@ public class WizzardIceLevelManager : EduUtils.Interface.MainGameScript
 
     void doRestart(GameObject target, MouseEventType type)
     {
-        RenderLevel();
+        if (type == MouseEventType.CLICK)
+        {
+            RenderLevel();
+        }
     }
 
     void RenderLevel()

@@ -84,8 +84,6 @@ public class WizzardMover : MainGameScript {
 		}
 		sRenderer.enabled = false;
 		effect.gameObject.SetActive (true);
-		// On a wrong hit, the failure is reported only once the particle effect finishes.
-		effect.ParticleSystemDone += HandleParticleSystemDone;
 		sManager.Play (badFXClip);
 		Debug.Log ("Bad end!");
 		if (lifeHUD.decreaseLifes () == 0) {
@@ -93,6 +91,9 @@ public class WizzardMover : MainGameScript {
 			die(0);
 		} else {
 			Debug.Log("bad click");
+			// On a wrong hit with lives left, the failure is reported once the particle effect
+			// finishes.
+			effect.ParticleSystemDone += HandleParticleSystemDone;
 		}
 	}
 	void hitGood(){

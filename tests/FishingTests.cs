@@ -84,4 +84,28 @@ public class FishingTests
         Assert.Equal("2.5 3", Pace(Catch(play, 5)));
         Assert.Equal("3.1 7", Pace(Catch(play, 13)));
     }
+
+    [Fact]
+    public void AFishClickedTwiceCountsOnceAndTheHookComesHomeFromTwoAtOnce()
+    {
+        var play = new Play("Fishing");
+        var hook = play.Session.Find("undita").transform;
+        var home = hook.position;
+        var taken = new List<GameObject>();
+        string fish;
+        while ((fish = Take(play, true, taken)) == null) play.Do("wait 0.2");
+        play.Do("click " + fish, "click " + fish, "wait 1");
+        Assert.Equal(1, play.Session.Find("SCRIPT").GetComponent<Fishing>().couner);
+        string first = null, second = null;
+        while (second == null)
+        {
+            var pair = new List<GameObject>(taken);
+            first = Take(play, true, pair);
+            second = first == null ? null : Take(play, true, pair);
+            if (second == null) play.Do("wait 0.2");
+        }
+        play.Do("click " + first, "click " + second, "wait 1");
+        Assert.Equal(home, hook.position);
+        Assert.Equal(3, play.Session.Find("SCRIPT").GetComponent<Fishing>().couner);
+    }
 }

@@ -13,12 +13,15 @@ public class NoGoodIdeasGameTests
     }
 
     [Fact]
-    public void SixRightPicturesWin()
+    public void FiveRightPicturesWinAndARightOneConfirmedAgainCountsOnce()
     {
         var play = new Play("NoGoodIdeasGame").Do("wait 1");
-        for (var question = 0; question < 6 && play.End == null; question++) play.Do("click " + Frames(play, true)[0], "click okBtn", "wait 2");
+        var right = "click " + Frames(play, true)[0];
+        play.Do(right, "click okBtn", right, right, "click okBtn", "wait 2");
+        Assert.Single(play.Lines, "good click!");
+        for (var question = 1; question < 5 && play.End == null; question++) play.Do("click " + Frames(play, true)[0], "click okBtn", "wait 2");
         Assert.Equal("GOOD", play.End);
-        Assert.Equal(6, play.Lines.Count(l => l == "good click!"));
+        Assert.Equal(5, play.Lines.Count(l => l == "good click!"));
     }
 
     [Fact]

@@ -24,7 +24,11 @@ public class PiramidaTests
         for (var brick = 0; brick < 12 && play.End == null; brick++)
         {
             if (brick == 1) Assert.Equal(first, Picture(play, "picOnPiramidPieces0"));
-            play.Do("click " + (brick == 11 ? "lastLvlButtons" : "buttons") + Button(play, true), "wait 1", "click checkBtn", "wait 2.5");
+            var right = "click " + (brick == 11 ? "lastLvlButtons" : "buttons") + Button(play, true);
+            play.Do(right, "wait 1", "click checkBtn");
+            // The right picture tapped and checked again before the next brick counts no more.
+            if (brick == 0) play.Do(right, "wait 1.1", "click checkBtn");
+            play.Do("wait 2.5");
         }
         Assert.Equal("GOOD", play.End);
         Assert.Equal(12, play.Lines.Count(l => l == "ok"));

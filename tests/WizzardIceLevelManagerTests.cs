@@ -54,4 +54,16 @@ public class WizzardIceLevelManagerTests
         Assert.Equal(2, play.Lines.FindAll(l => l == "Line is done!").Count);
         Assert.DoesNotContain("bad click", play.Lines);
     }
+
+    [Fact]
+    public void TheLastLifeLostOnARockRebuildsNoLevel()
+    {
+        var play = new Play("WizzardIceLevelManager").Do("wait 1");
+        for (var life = 0; life < 3; life++) Draw(play, "arrow").Do("wait 0.5", "touch wizzard rock", "wait 3");
+        Assert.Equal("BAD", play.End);
+        var ends = play.Lines.FindAll(l => l == "Bad end!").Count;
+        // The scene runs on after die, as in the player, while the last rock's effect plays out.
+        UnityEngine.Engine.Run(3f);
+        Assert.Equal(ends, play.Lines.FindAll(l => l == "Bad end!").Count);
+    }
 }

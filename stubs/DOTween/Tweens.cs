@@ -1,6 +1,6 @@
 // Replacement for DOTween (DG.Tweening): real interpolation on the engine's frames. A tween takes
-// its start value when it starts, after its delay; DOKill calls no OnComplete; a tween whose
-// target is destroyed is killed. Only the members the scripts call.
+// its start value when it starts, after its delay; DOKill calls no OnComplete, DOComplete does; a
+// tween whose target is destroyed is killed. Only the members the scripts call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -127,6 +127,22 @@ namespace DG.Tweening
             return found.Count;
         }
 
+        /// <summary>Sends the finite tweens of a target to their end and calls their OnComplete; returns how many.</summary>
+        public static int Complete(object target)
+        {
+            var found = tweens.Where(t => Equals(t.target, target) && t.loops >= 0).ToList();
+            foreach (var t in found)
+            {
+                t.elapsed = t.delay + t.duration * t.loops;
+                t.Advance(0f);
+                Kill(t);
+                t.onComplete?.Invoke();
+            }
+            return found.Count;
+        }
+
+        public static bool IsTweening(object target) => tweens.Any(t => Equals(t.target, target));
+
         internal static void SetPaused(object target, bool paused)
         {
             foreach (var t in tweens.Where(t => Equals(t.target, target))) t.paused = paused;
@@ -245,6 +261,7 @@ namespace DG.Tweening
         }
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target);
+        public static int DOComplete(this Component target) => DOTween.Complete(target);
         public static void DOPause(this Component target) => DOTween.SetPaused(target, true);
         public static void DOPlay(this Component target) => DOTween.SetPaused(target, false);
     }
