@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public static Vector2 zero => new Vector2(0, 0);
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
-        public Vector2 normalized => magnitude > 1e-5f ? this * (1f / magnitude) : zero;
+        public Vector2 normalized => ((Vector3)this).normalized;
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
