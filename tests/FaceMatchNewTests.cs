@@ -1,18 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class FaceMatchNewTests
 {
-    private static string Shown(Play play, string name) => play.Session.Find(name).GetComponent<ObjectSequence>().CurrentChild.name;
-
     /// <summary>Matches the blinking faces in turn; the families in the order they take their columns.</summary>
     private static string[] MatchFaces(Play play)
     {
-        var families = Enumerable.Range(0, 3).Select(i => Shown(play, "facesUpLvl1" + i)).ToArray();
+        var families = Enumerable.Range(0, 3).Select(i => play.Shown("facesUpLvl1" + i)).ToArray();
         foreach (var family in families)
-            play.Do("click facesDownLvl1" + Enumerable.Range(0, 3).First(i => Shown(play, "facesDownLvl1" + i) == family), "wait 0.5");
+            play.Do("click facesDownLvl1" + Enumerable.Range(0, 3).First(i => play.Shown("facesDownLvl1" + i) == family), "wait 0.5");
         return families;
     }
 
@@ -21,7 +18,7 @@ public class FaceMatchNewTests
     {
         var faces = new List<string>();
         for (var k = 0; play.Session.Execute("show facesDownLvl2(Clone)#" + k); k++)
-            if (Shown(play, "facesDownLvl2(Clone)#" + k).StartsWith(family) == of) faces.Add("click facesDownLvl2(Clone)#" + k);
+            if (play.Shown("facesDownLvl2(Clone)#" + k).StartsWith(family) == of) faces.Add("click facesDownLvl2(Clone)#" + k);
         return faces;
     }
 
@@ -42,7 +39,7 @@ public class FaceMatchNewTests
     public void AWrongFaceMemberOrNumberCostsALifeOnce()
     {
         var play = new Play("FaceMatchNew").Do("wait 1");
-        var wrong = "click facesDownLvl1" + Enumerable.Range(0, 3).First(i => Shown(play, "facesDownLvl1" + i) != Shown(play, "facesUpLvl10"));
+        var wrong = "click facesDownLvl1" + Enumerable.Range(0, 3).First(i => play.Shown("facesDownLvl1" + i) != play.Shown("facesUpLvl10"));
         play.Do(wrong, wrong);
         Assert.Single(play.Lines, "bad click");
         var family = MatchFaces(play)[0];
@@ -68,7 +65,7 @@ public class FaceMatchNewTests
         members = Row(hard, MatchFaces(hard)[0]);
         Assert.Equal(9, members.Count);
         hard.Do(members.ToArray()).Do("wait 0.5", "click smallNr8");
-        Assert.Equal("nr9", Shown(hard, "bigNr0"));
+        Assert.Equal("nr9", hard.Shown("bigNr0"));
     }
 
     [Fact]

@@ -1,12 +1,9 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class FrigaruieMainTests
 {
     private const string Click = "click frigaruie(Clone)#";
-
-    private static string Shown(Play play, string name) => play.Session.Find(name).GetComponent<ObjectSequence>().CurrentChild.name;
 
     [Fact]
     public void FifteenCatchesWin()
@@ -16,7 +13,7 @@ public class FrigaruieMainTests
         for (var round = 0; round < 5 && play.End == null; round++)
         {
             play.Do(Click + 0, Click + 0, Click + 1, Click + 1, Click + 2, Click + 2);
-            Assert.Equal("red", Shown(play, "frigaruie(Clone)#2"));
+            Assert.Equal("red", play.Shown("frigaruie(Clone)#2"));
             play.Do("wait 5");
         }
         Assert.Equal("GOOD", play.End);
@@ -27,8 +24,8 @@ public class FrigaruieMainTests
     public void TwoClicksOutsideTheRedZoneCostALifeUntilNoneIsLeft()
     {
         var play = new Play("FrigaruieMain").Do("wait 1.5", Click + 0, Click + 1, Click + 1);
-        Assert.Equal("early", Shown(play, "frigaruie(Clone)#0"));
-        Assert.Equal("sad", Shown(play, "faces1"));
+        Assert.Equal("early", play.Shown("frigaruie(Clone)#0"));
+        Assert.Equal("sad", play.Shown("faces1"));
         play.Do(Click + 2, Click + 2);
         Assert.Equal(2, play.Lines.Count(l => l == "bad click"));
         // Item 0's second sweep, just past its red zone.
@@ -41,9 +38,9 @@ public class FrigaruieMainTests
     {
         var play = new Play("FrigaruieMain").Do("wait 1.5", Click + 0, "wait 3.4", Click + 0, "wait 0.4");
         Assert.Single(play.Lines, "done");
-        Assert.Equal("happy", Shown(play, "faces0"));
+        Assert.Equal("happy", play.Shown("faces0"));
         play.Do("wait 1.4");
-        Assert.Equal("waiting", Shown(play, "faces0"));
+        Assert.Equal("waiting", play.Shown("faces0"));
         Assert.Equal(-3.36f, play.Session.Find("frigaruie(Clone)#0").transform.position.y, 2);
     }
 

@@ -1,15 +1,12 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class IceCrackerTests
 {
-    private static string Colour(Play play, string name) => play.Session.Find(name).GetComponent<ObjectSequence>().CurrentChild.name;
-
     /// <summary>The spots in view showing the stick's colour (or another), as a player sees them.</summary>
     private static string[] Spots(Play play, string stick, bool same) =>
         Enumerable.Range(1, 5).SelectMany(n => Enumerable.Range(0, 12).Select(i => "set" + n + "Colors" + i))
-            .Where(s => play.Session.Find(s).activeInHierarchy && (Colour(play, s) == Colour(play, stick)) == same).ToArray();
+            .Where(s => play.Session.Find(s).activeInHierarchy && (play.Shown(s) == play.Shown(stick)) == same).ToArray();
 
     [Fact]
     public void EachStickCracksItsColoursTwelveSpotsWin()

@@ -23,4 +23,7 @@ public class Play
     }
 
     public string End => Session.End;
+
+    /// <summary>The name of the child that NAME's ObjectSequence shows.</summary>
+    public string Shown(string name) => Session.Find(name).GetComponent<EduUtils.GameUtil.ObjectSequence>().CurrentChild.name;
 }

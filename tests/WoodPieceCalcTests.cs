@@ -1,13 +1,10 @@
 using System.Linq;
-using EduUtils.GameUtil;
 using Xunit;
 
 public class WoodPieceCalcTests
 {
     /// <summary>The total of the sum shown, as the terms read.</summary>
     private static int Total(Play play) => int.Parse(play.Lines.Last(l => l.Contains(" = ")).Split('=')[1]);
-
-    private static string Shown(Play play, string term) => play.Session.Find(term).GetComponent<ObjectSequence>().CurrentChild.name;
 
     [Fact]
     public void FourCorrectTotalsWin()
@@ -32,9 +29,9 @@ public class WoodPieceCalcTests
     public void TheTotalCountsThePiecesMovedAndAPieceMovedBackLowersIt()
     {
         var play = new Play("WoodPieceCalc").Do("wait 1", "click allWoodPieces0", "click allWoodPieces4", "click allWoodPieces7");
-        Assert.Equal("term3", Shown(play, "totalTerm"));
+        Assert.Equal("term3", play.Shown("totalTerm"));
         play.Do("click totalTermWood4");
-        Assert.Equal("term2", Shown(play, "totalTerm"));
+        Assert.Equal("term2", play.Shown("totalTerm"));
         Assert.True(play.Session.Find("allWoodPieces4").activeSelf);
         play.Do("click totalTermWood0", "click totalTermWood7");
         Assert.False(play.Session.Find("totalTerm").activeSelf);
@@ -52,8 +49,8 @@ public class WoodPieceCalcTests
                 var terms = play.Lines.Last(l => l.Contains(" = ")).Split(' ').Where(w => char.IsDigit(w[0])).Select(int.Parse).ToArray();
                 Assert.InRange(terms[0], low, high);
                 Assert.InRange(terms[1], 1, terms[0] == high ? 1 : 2);
-                Assert.Equal("term" + terms[0], Shown(play, "firstTerm"));
-                Assert.Equal("term" + terms[1], Shown(play, "secondTerm"));
+                Assert.Equal("term" + terms[0], play.Shown("firstTerm"));
+                Assert.Equal("term" + terms[1], play.Shown("secondTerm"));
                 Assert.Equal(terms[0] + terms[1], terms[2]);
             }
     }
