@@ -110,11 +110,11 @@ namespace EduUtils.Sound
 
         internal void DropFinished()
         {
-            foreach (var playing in sounds.FindAll(s => !s.IsPlaying))
+            foreach (var finished in sounds.FindAll(s => !s.IsPlaying))
             {
-                playing.Stop();
+                finished.Stop();
+                sounds.Remove(finished);
             }
-            sounds.RemoveAll(s => !s.IsPlaying);
         }
     }
 
