@@ -21,8 +21,8 @@ public class CavalerDresser : MainGameScript
     public GameObject[] smallBlue = new GameObject[14];
 
     /// <summary>
-    /// Each of the 28 buttons gets a random piece from 0-27, so pieces may repeat and the colour
-    /// mix changes from round to round.
+    /// Each of the 28 buttons gets a random piece from 0-27, none twice, so each colour has
+    /// fourteen buttons and only their places change from round to round.
     /// </summary>
     private Randomizer frRand = new Randomizer(0, 27);
     private Randomizer redOrBlueRand = new Randomizer(0, 1);
