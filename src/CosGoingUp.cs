@@ -121,7 +121,7 @@ public class CosGoingUp :MainGameScript
     {
         // Maps basket height to the progress bar: y = 2.53 gives 0% and y = 107.3 gives about
         // 100%.
-        bar.precentage = (float)((cos.transform.position.y - 2.53f) * 100 / 104.768105f);
+        bar.precentage = (cos.transform.position.y - 2.53f) * 100 / 104.768105f;
         endLine.SetPosition(1, linePos.transform.position);
         // Space or any mouse button raises the basket by 0.025 per frame, so the climb speed
         // depends on frame rate.

@@ -102,11 +102,11 @@ public class Fishing : MainGameScript
 
         if (leftOrRight == 0)
         {
-            currFish.transform.position = new Vector3(-10.7f, (float)yPos,0);
+            currFish.transform.position = new Vector3(-10.7f, yPos,0);
             // A quaternion with y = 180 and w = 0 is a half turn about Y, flipping the fish to
             // face right while it swims left to right.
             currFish.transform.rotation = new Quaternion(0f, 180, 0f, 0);
-            currFish.transform.DOMove(new Vector3(10.7f, (float)yPos, 0), speed).SetEase(Ease.Linear).
+            currFish.transform.DOMove(new Vector3(10.7f, yPos, 0), speed).SetEase(Ease.Linear).
             OnComplete(() =>
             {
                 destroyFish(currFish);
@@ -119,9 +119,9 @@ public class Fishing : MainGameScript
         else
         {
             
-            currFish.transform.position = new Vector3(10.7f, (float)yPos,0);
+            currFish.transform.position = new Vector3(10.7f, yPos,0);
             currFish.transform.rotation = new Quaternion(0f, 0f, 0f, 0);
-            currFish.transform.DOMove(new Vector3(-10.7f, (float)yPos, 0), speed).SetEase(Ease.Linear).
+            currFish.transform.DOMove(new Vector3(-10.7f, yPos, 0), speed).SetEase(Ease.Linear).
             OnComplete(() =>
             {
                 destroyFish(currFish);
@@ -138,7 +138,7 @@ public class Fishing : MainGameScript
         // while the hook is still on its way to a good one, count a second catch.
         if (type == MouseEventType.CLICK && canClick == true && !clickedAlready.Contains(target))
         {
-            if(target.GetComponent<ObjectSequence>().CurrentChild.GetComponentInChildren<ObjectSequence>().CurrentChildIndex < (uint)12)
+            if(target.GetComponent<ObjectSequence>().CurrentChild.GetComponentInChildren<ObjectSequence>().CurrentChildIndex < 12)
             {
                 Debug.Log("ok");
                 clickedAlready.Add(target);

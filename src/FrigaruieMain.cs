@@ -104,7 +104,7 @@ public class FrigaruieMain : MainGameScript
         //spawn the 3 frigaruies and add mouseEventListeners
         for (int i = 0; i<3;i++)
         { 
-            GameObject frigaruieClone = (GameObject)Instantiate(frigaruie);
+            GameObject frigaruieClone = Instantiate(frigaruie);
             frigaruieClone.transform.position = new Vector3(posX[i], posYFirst, 0f);
             // All three items share swapOrCheck; it finds which one was clicked from its index in
             // allFrig.
@@ -182,7 +182,7 @@ public class FrigaruieMain : MainGameScript
     private void dieFrig(int curNr)
     {
         //kills the frigaruie because the catch was missed, plays particle effect under it, resets it's position, waits a sec and reloads
-        GameObject poofEffectClone = (GameObject)Instantiate(poofEffect);
+        GameObject poofEffectClone = Instantiate(poofEffect);
         poofEffectClone.transform.position = allFrig[curNr].transform.position;
         allFrig[curNr].transform.position = new Vector3(posX[curNr], posYFirst, 0f);
         // The bar is first placed at its saved spot, then its X is set in local space just below;

@@ -27,8 +27,8 @@ public class GrassBehavior : MonoBehaviour
 
 
         gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += showOrHide;
-        (gameObject.GetComponent<_2dxFX_ColorRGB>() as _2dxFX_ColorRGB).enabled = true;
-        (gameObject.GetComponent<BoxCollider2D>() as BoxCollider2D).isTrigger = true;
+        gameObject.GetComponent<_2dxFX_ColorRGB>().enabled = true;
+        gameObject.GetComponent<BoxCollider2D>().isTrigger = true;
 
 
     }
@@ -42,13 +42,13 @@ public class GrassBehavior : MonoBehaviour
             if(reference.canClick == true)
             {
                 sManager.Play(clickFXClip);
-                if ((target.GetComponent<_2dxFX_ColorRGB>() as _2dxFX_ColorRGB).enabled == true)
+                if (target.GetComponent<_2dxFX_ColorRGB>().enabled == true)
                 {
-                    (target.GetComponent<_2dxFX_ColorRGB>() as _2dxFX_ColorRGB).enabled = false;
+                    target.GetComponent<_2dxFX_ColorRGB>().enabled = false;
                 }
                 else
                 {
-                    (target.GetComponent<_2dxFX_ColorRGB>() as _2dxFX_ColorRGB).enabled = true;
+                    target.GetComponent<_2dxFX_ColorRGB>().enabled = true;
                 }
             }
         }
@@ -59,20 +59,20 @@ public class GrassBehavior : MonoBehaviour
     /// </summary>
     public void backTheAlpha()
     {
-        (gameObject.GetComponent<_2dxFX_ColorRGB>() as _2dxFX_ColorRGB).enabled = true;
+        gameObject.GetComponent<_2dxFX_ColorRGB>().enabled = true;
     }
 
     void Update()
     {
         // Keeps the collider a trigger while the effect is on, making it solid only once the
         // effect is off.
-        if ((gameObject.GetComponent<_2dxFX_ColorRGB>() as _2dxFX_ColorRGB).enabled == true)
+        if (gameObject.GetComponent<_2dxFX_ColorRGB>().enabled == true)
         {
-            (gameObject.GetComponent<BoxCollider2D>() as BoxCollider2D).isTrigger = true;
+            gameObject.GetComponent<BoxCollider2D>().isTrigger = true;
         }
         else
         {
-            (gameObject.GetComponent<BoxCollider2D>() as BoxCollider2D).isTrigger = false;
+            gameObject.GetComponent<BoxCollider2D>().isTrigger = false;
         }
     }
 }

@@ -116,7 +116,7 @@ public class IceCracker : MainGameScript
             uint frNr = (uint)stickFrRand.getRandom();
 
             stick[i].GetComponent<ObjectSequence>().CurrentChildIndex = frNr;
-           (stick[i].GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>() as _2dxFX_Outline).enabled = false;
+           stick[i].GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>().enabled = false;
         }
 
         Randomizer set = new Randomizer(0, 4);
@@ -198,7 +198,7 @@ public class IceCracker : MainGameScript
 
         // Crack overlay with a random frame from 0..6, placed on the hit spot.
         GameObject cr = Instantiate(cracks);
-        (cr.GetComponent<ObjectSequence>() as ObjectSequence).CurrentChildIndex = (uint)rdNr;
+        cr.GetComponent<ObjectSequence>().CurrentChildIndex = (uint)rdNr;
 
         cr.transform.position = dot.transform.position;
         
@@ -245,12 +245,12 @@ public class IceCracker : MainGameScript
 
             for (int i = 0; i < stick.Length; i++)
             {
-               (stick[i].GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>() as _2dxFX_Outline).enabled = false;
+               stick[i].GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>().enabled = false;
             }
 
             sManager.Play(clickFXClip);
             initPos = target.transform.position;
-            (target.GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>() as _2dxFX_Outline).enabled = true;
+            target.GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Outline>().enabled = true;
             clickedAlready = new List<GameObject>();
             canClickOnColor = true;
             curStick = target.gameObject;

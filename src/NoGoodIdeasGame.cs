@@ -127,7 +127,7 @@ public class NoGoodIdeasGame : MainGameScript
                     canClick = false;
                     sManager.Play(goodFXClip);
                     
-                    GameObject curEffect = GameObject.Instantiate(effect) as GameObject;
+                    GameObject curEffect = GameObject.Instantiate(effect);
                     curEffect.transform.position = selectedOutline.gameObject.transform.position;
                     
 

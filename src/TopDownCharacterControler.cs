@@ -100,7 +100,7 @@ public class TopDownCharacterControler : MonoBehaviour
         // exact names.
         if (col.collider.name == "turn" || col.collider.name == "castle")
         {
-            GameObject effect = (GameObject)Instantiate(this.goodEffect.gameObject, col.collider.transform.position, new Quaternion());
+            GameObject effect = Instantiate(this.goodEffect.gameObject, col.collider.transform.position, new Quaternion());
             effect.GetComponent<ParticleSystemCleaner>().ParticleSystemDone += HandleParticleSystemDone;			
 			
 			

@@ -204,10 +204,10 @@ public class WoodPieceCalc : MainGameScript
             {
                 Debug.Log("ok");
                 sManager.Play(goodFXClip);
-               GameObject curShine = GameObject.Instantiate(effectSmall) as GameObject;
+               GameObject curShine = GameObject.Instantiate(effectSmall);
                 curShine.transform.position = totalTerm.transform.position;
 
-                GameObject effect = GameObject.Instantiate(effectBig) as GameObject;
+                GameObject effect = GameObject.Instantiate(effectBig);
                 effect.transform.position = effectReference.transform.position;
 
                 canClickOnWood = false;
