@@ -390,9 +390,7 @@ public class FaceMatchNew : EduUtils.Interface.MainGameScript
     {
         if(type== MouseEventType.MOUSE_DOWN && canClick && !clickedAlreadyBad.Contains(target) && !clickedAlready.Contains(target))
         {
-            int s = 0;
-
-            s = (int)target.GetComponent<ObjectSequence>().CurrentChildIndex;
+            int frame = (int)target.GetComponent<ObjectSequence>().CurrentChildIndex;
 
             sManager.Play(clickFXClip);
             // Only the column's current family counts. A face of another family costs a life.
@@ -400,7 +398,7 @@ public class FaceMatchNew : EduUtils.Interface.MainGameScript
             {
                 // People arrays are offset by one from the frame within the family. Frame 0 shows
                 // redPeople[1] and frame 8 shows redPeople[9], so each array needs 10 entries.
-                redPeople[s + 1].SetActive(true);
+                redPeople[frame + 1].SetActive(true);
                 target.GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Negative>().enabled = true;
                 clickedAlready.Add(target);
                 redNr++;
@@ -419,7 +417,7 @@ public class FaceMatchNew : EduUtils.Interface.MainGameScript
             else if (target.GetComponent<ObjectSequence>().CurrentChildIndex < 18 && target.GetComponent<ObjectSequence>().CurrentChildIndex > 8 && upFamilyOrder[currFace] == 1)
             {
                 // Frame 12 gives brownPeople[12 - 9 + 1] = brownPeople[4].
-                brownPeople[s - 9 + 1].SetActive(true);
+                brownPeople[frame - 9 + 1].SetActive(true);
                 target.GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Negative>().enabled = true;
                 clickedAlready.Add(target);
                 brownNr++;
@@ -435,7 +433,7 @@ public class FaceMatchNew : EduUtils.Interface.MainGameScript
             }
             else if (target.GetComponent<ObjectSequence>().CurrentChildIndex > 17 && upFamilyOrder[currFace] == 2)
             {
-                yellowPeople[s - 18 + 1].SetActive(true);
+                yellowPeople[frame - 18 + 1].SetActive(true);
                 target.GetComponent<ObjectSequence>().CurrentChild.GetComponent<_2dxFX_Negative>().enabled = true;
                 clickedAlready.Add(target);
                 yellowNr++;

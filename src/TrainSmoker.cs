@@ -170,15 +170,10 @@ public class TrainSmoker : MainGameScript {
             // 50*(5-0.3)/100+0.3 = 2.65.
             float startSpeed = (smokeIntensity)*(realSmokeMaxIntensity - realSmokeMinIntensity)/100 + realSmokeMinIntensity;
             smoke.startSpeed = startSpeed;
-                ParticleSystem.Particle [] particle = new ParticleSystem.Particle[smoke.particleCount];
-                smoke.GetParticles(particle); 
                 // The collider is scaled to 70% of the start speed, so stronger puffs reach birds
                 // over a larger area.
                 smokeCollider.transform.localScale = new Vector3(startSpeed - startSpeed*0.3f, startSpeed - startSpeed*0.3f);
 
-            float speedForSmokeHit = startSpeed * (3.07f/5);
-            float speedToRemove = startSpeed * (4.13f/5);
-            speedForSmokeHit += 1.97f;
             
                
 

@@ -120,11 +120,6 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public struct Particle
-        {
-            public Vector3 position;
-        }
-
         private readonly List<double> births = new List<double>();
         private double playStart;
         private float emitted;
@@ -150,14 +145,6 @@ namespace UnityEngine
         public void Stop() => playing = false;
 
         public bool IsAlive() => playing || births.Count > 0;
-
-        public int GetParticles(Particle[] particles)
-        {
-            var n = Math.Min(particles.Length, births.Count);
-            for (var i = 0; i < n; i++)
-                particles[i] = new Particle { position = transform.position };
-            return n;
-        }
 
         /// <summary>One frame: plays on activation, emits while playing, lets particles age out.</summary>
         internal void Tick()
