@@ -41,8 +41,7 @@ public class FaceMatchNew : EduUtils.Interface.MainGameScript
     /// </summary>
     float[] arrowPosX = new float[3] { -5.82f, 0.45f, 6.47f };
     /// <summary>
-    /// Leftmost slot of the level-2 row. moveFacesToLeft compares against this same -6.71, so both
-    /// values must change together.
+    /// Leftmost slot of the level-2 row; moveFacesToLeft scrolls the row no further right than it.
     /// </summary>
     float firstPosX = -6.71f, posY = -4f;
     /// <summary>
@@ -582,7 +581,7 @@ public class FaceMatchNew : EduUtils.Interface.MainGameScript
     {
         // The row can shift right only while the first face sits left of its starting slot, so it
         // never scrolls past its start.
-        if(type== MouseEventType.MOUSE_DOWN && canClick && allFaces[0].transform.position.x < -6.71f)
+        if(type== MouseEventType.MOUSE_DOWN && canClick && allFaces[0].transform.position.x < firstPosX)
         {
             // canClick stays false through the 0.2 s tween until klikk runs at 0.3 s. Taps cannot
             // overlap moves, so faces stay on the 4.41 grid.
