@@ -39,7 +39,7 @@ public class Fishing : MainGameScript
     private Randomizer symbolRandGood = Randomizer.CreateRandomizer<EduUtils.GameUtil.RandomizerRules.SemiRandom>(0, 11);
     private Randomizer symbolRandBad = Randomizer.CreateRandomizer<EduUtils.GameUtil.RandomizerRules.SemiRandom>(12, 31);
     private bool canClick = true;
-    private Vector3 initPos2;
+    private Vector3 unditaInitPos;
 
     
     private List<GameObject> clickedAlready = new List<GameObject>();
@@ -159,7 +159,7 @@ public class Fishing : MainGameScript
                 // catch; while the hook is still moving it is not at its start.
                 if (!DOTween.IsTweening(undita.transform))
                 {
-                    initPos2 = undita.transform.position;
+                    unditaInitPos = undita.transform.position;
                 }
                 undita.transform.DOMove(new Vector3(target.transform.position.x, target.transform.position.y, 0), 0.15f).SetEase(Ease.Linear).OnComplete(() =>
                 {
@@ -200,7 +200,7 @@ public class Fishing : MainGameScript
         GameObject curEffect = Instantiate(effect);
         curEffect.transform.position = target.transform.position;
         Destroy(target);
-        undita.transform.DOMove(initPos2, 0.15f).SetEase(Ease.Linear);
+        undita.transform.DOMove(unditaInitPos, 0.15f).SetEase(Ease.Linear);
         // Waits a little longer than the 0.15 s return tween so the rod is reset only after the
         // hook is home.
         Invoke("showFishInBasket", 0.2f);

@@ -65,7 +65,7 @@ public class FlowLevelManager : MainGameScript
         currentLevel.GetComponent<FlowLevel>().LevelDone += HandleLevelDone;
     }
 
-    private void HandleLevelDone(bool arg0) {
+    private void HandleLevelDone(bool success) {
         // Finishing the last level reports success instead of advancing.
         if(currentLevelIndex + 1 == levels.Length) {
             Debug.Log("End game good!");

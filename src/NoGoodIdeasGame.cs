@@ -62,7 +62,7 @@ public class NoGoodIdeasGame : MainGameScript
     private SoundClip[] minden_to_say = new SoundClip[27];
 
     private AudibleSound curSound;
-    private AudibleSound curSound1;
+    private AudibleSound curSoundToSay;
     private int curSoundNr;
 
     private List<GameObject> clickedAlready = new List<GameObject>();
@@ -184,11 +184,11 @@ public class NoGoodIdeasGame : MainGameScript
 
             }
 
-            if (curSound1 != null) { curSound1.Stop(); }
+            if (curSoundToSay != null) { curSoundToSay.Stop(); }
 
             // The frame's child index doubles as the index of its spoken sound.
             int index = (int)target.GetComponentInChildren<ObjectSequence>().CurrentChildIndex;
-            curSound1 = sManager.Play(minden_to_say[index]);
+            curSoundToSay = sManager.Play(minden_to_say[index]);
             selectedOutline = target.AddComponent<_2dxFX_Outline>();
             selectedOutline._ColorX = new Color(44.0f / 255.0f, 191.0f / 255.0f, 61.0f / 255.0f);
             selectedOutline._OutLineSpread = 0;

@@ -182,8 +182,8 @@ public class RollingDown: MainGameScript {
             int ran = random.getRandom();
             movingWithBg.GetComponent<ObjectSequence>().CurrentChildIndex = (uint)ran;
 
-            Randomizer random1 = Randomizer.CreateRandomizer<EduUtils.GameUtil.RandomizerRules.SemiRandom>(0, 1);
-            int ran1 = random1.getRandom();
+            Randomizer obstacleRand = Randomizer.CreateRandomizer<EduUtils.GameUtil.RandomizerRules.SemiRandom>(0, 1);
+            int obstacleNr = obstacleRand.getRandom();
 
             // Only one obstacle is active per pass; its collider is re-enabled because a previous
             // hit may have switched it off.
@@ -191,8 +191,8 @@ public class RollingDown: MainGameScript {
 				obstacle[i].SetActive(false);
 			}
 
-            obstacle[ran1].SetActive(true);
-            obstacle[ran1].GetComponent<PolygonCollider2D>().enabled = true;
+            obstacle[obstacleNr].SetActive(true);
+            obstacle[obstacleNr].GetComponent<PolygonCollider2D>().enabled = true;
 
             counter++;
         }    

@@ -301,9 +301,9 @@ public class TrainDriverSimulator : MainGameScript
         t.AnimationComplete += this.bucketAnimComplete;
     }
 
-    private void doShowelToolAnim(GameObject cBucket)
+    private void doShowelToolAnim(GameObject cShowel)
     {
-        ToolAnim t = cBucket.GetComponent<ToolAnim>();
+        ToolAnim t = cShowel.GetComponent<ToolAnim>();
         t.Play();
         t.AnimationComplete += this.showelAnimComplete;
     }
@@ -354,10 +354,10 @@ public class TrainDriverSimulator : MainGameScript
             _2dx._ColorR = -0.38f;
             _2dx._ColorG = 0.551f;
             _2dx._ColorB = -0.38f;
-            var childGO = target.transform.GetChild(0).gameObject.GetOrAddComponent<_2dxFX_ColorRGB>();
-            childGO._ColorR = -0.38f;
-            childGO._ColorG = 0.551f;
-            childGO._ColorB = -0.38f;
+            var child2dx = target.transform.GetChild(0).gameObject.GetOrAddComponent<_2dxFX_ColorRGB>();
+            child2dx._ColorR = -0.38f;
+            child2dx._ColorG = 0.551f;
+            child2dx._ColorB = -0.38f;
         }
     }
 

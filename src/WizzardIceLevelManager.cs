@@ -61,10 +61,10 @@ public class WizzardIceLevelManager : EduUtils.Interface.MainGameScript
         currentLevel.GetComponent<WizzardLines>().LevelDone += HandleLevelDone;
     }
 
-    private void HandleLevelDone(bool arg0)
+    private void HandleLevelDone(bool success)
     {
         // A failed level rebuilds the same index.
-        if (!arg0)
+        if (!success)
         {
             Debug.Log("Bad end!");
             RenderLevel();

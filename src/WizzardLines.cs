@@ -50,11 +50,11 @@ public class WizzardLines : MonoBehaviour {
 
 
 
-	void HandleWizzardHit (bool arg0)
+	void HandleWizzardHit (bool success)
 	{
 		if(LevelDone !=null )
 		{
-			LevelDone(arg0);
+			LevelDone(success);
 		}
 	}
 
