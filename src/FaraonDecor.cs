@@ -36,7 +36,7 @@ public class FaraonDecor : MainGameScript {
     private bool canClick = true;
     private bool canClickOnDone;
     /// <summary>
-    /// The order matches buttons and allPieces: eye, hair, lute, hat, beard, so one curIndex
+    /// The order matches buttons and allPieces: eye, hair, chain, hat, beard, so one curIndex
     /// addresses all three.
     /// </summary>
     private List<GameObject[]> allSmall = new List<GameObject[]>();
